@@ -158,13 +158,14 @@ namespace UnityEngine
                 foreach (SphereCollider sphere in obj.components.OfType<SphereCollider>())
                 {
                     // The cast's centre touches the collider where it is radius + sphere.radius
-                    // from the collider's centre: solve |m + t d| = reach for the first t.
+                    // from the collider's centre: solve |m + t d| = reach for the first t. That t
+                    // is below 0 for a collider behind the cast or one it starts inside.
                     float reach = radius + sphere.radius;
                     Vector3 m = origin - obj.transform.position;
                     float b = Vector3.Dot(m, d);
                     float c = Vector3.Dot(m, m) - reach * reach;
                     float disc = b * b - c;
-                    if (c < 0 || disc < 0)
+                    if (disc < 0)
                     {
                         continue;
                     }
