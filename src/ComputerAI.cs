@@ -35,40 +35,40 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual GameObject[] GetAvailableBalls(TURN currentTurn)
     {
-        GameObject[] gameObjectArray = null;
+        GameObject[] balls = null;
         if (currentTurn == TURN.RED)
         {
-            gameObjectArray = GameObject.FindGameObjectsWithTag("red");
+            balls = GameObject.FindGameObjectsWithTag("red");
         }
         else if (currentTurn == TURN.ANY)
         {
-            gameObjectArray = GameObject.FindGameObjectsWithTag("color");
+            balls = GameObject.FindGameObjectsWithTag("color");
         }
         else if (currentTurn == TURN.YELLOW)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("yellow(Clone)") };
+            balls = new GameObject[] { GameObject.Find("yellow(Clone)") };
         }
         else if (currentTurn == TURN.GREEN)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("green(Clone)") };
+            balls = new GameObject[] { GameObject.Find("green(Clone)") };
         }
         else if (currentTurn == TURN.BROWN)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("brown(Clone)") };
+            balls = new GameObject[] { GameObject.Find("brown(Clone)") };
         }
         else if (currentTurn == TURN.BLUE)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("blue(Clone)") };
+            balls = new GameObject[] { GameObject.Find("blue(Clone)") };
         }
         else if (currentTurn == TURN.PINK)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("pink(Clone)") };
+            balls = new GameObject[] { GameObject.Find("pink(Clone)") };
         }
         else if (currentTurn == TURN.BLACK)
         {
-            gameObjectArray = new GameObject[] { GameObject.Find("black(Clone)") };
+            balls = new GameObject[] { GameObject.Find("black(Clone)") };
         }
-        return gameObjectArray;
+        return balls;
     }
 
     /// <summary>
@@ -77,21 +77,21 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual GameObject GetAllBallsByDistance(GameObject[] balls, GameObject whiteBall)
     {
-        GameObject gameObject = null;
+        GameObject nearerBall = null;
         for (int i = 0; i < balls.Length; i++)
         {
-            float single = Vector3.Distance(whiteBall.transform.position, balls[i].transform.position);
+            float nearestDistance = Vector3.Distance(whiteBall.transform.position, balls[i].transform.position);
             for (int j = (i + 1); j < balls.Length; j++)
             {
-                float single2 = Vector3.Distance(whiteBall.transform.position, balls[j].transform.position);
-                // After a swap, single holds the new nearest distance, so later j values are
+                float distance = Vector3.Distance(whiteBall.transform.position, balls[j].transform.position);
+                // After a swap, nearestDistance holds the new nearest distance, so later j values are
                 // compared against the ball now at index i.
-                if (single2 < single)
+                if (distance < nearestDistance)
                 {
-                    single = single2;
-                    gameObject = balls[j];
+                    nearestDistance = distance;
+                    nearerBall = balls[j];
                     balls[j] = balls[i];
-                    balls[i] = gameObject;
+                    balls[i] = nearerBall;
                 }
             }
         }
@@ -104,27 +104,27 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual GameObject[] LockBallAndPocket(GameObject[] balls, GameObject whiteBall, LayerMask layer, float radius)
     {
-        GameObject[] cueBallAndPocket = new GameObject[2];
+        GameObject[] ballAndPocket = new GameObject[2];
         int i = 0;
         while (i < balls.Length)
         {
-            Vector3 vector3 = (balls[i].transform.position - whiteBall.transform.position).normalized;
+            Vector3 direction = (balls[i].transform.position - whiteBall.transform.position).normalized;
             RaycastHit raycastHit = new RaycastHit();
             Vector3 position = whiteBall.transform.position;
             Debug.DrawLine(position, balls[i].transform.position, Color.red);
-            if (Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer))
+            if (Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer))
             {
                 print(raycastHit.collider.gameObject.name);
                 // Hits are matched by name, so any object with the same name as balls[i] counts as
                 // a hit on it.
                 if (raycastHit.collider.gameObject.name == balls[i].name)
                 {
-                    cueBallAndPocket[0] = balls[i];
+                    ballAndPocket[0] = balls[i];
                 }
             }
             i++;
         }
-        return cueBallAndPocket;
+        return ballAndPocket;
     }
 
     /// <summary>
@@ -134,20 +134,20 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual Dictionary<GameObject, float> facingPockets(Transform targetBall, Transform whiteBall, GameObject[] pockets)
     {
-        Dictionary<GameObject, float> _Dic = new Dictionary<GameObject, float>();
+        Dictionary<GameObject, float> pocketDots = new Dictionary<GameObject, float>();
         for (int i = 0; i < pockets.Length; i++)
         {
-            Vector3 directionWhitehite = (whiteBall.position - targetBall.position).normalized;
-            float single3 = Vector3.Dot(directionWhitehite, (targetBall.position - pockets[i].transform.position).normalized);
+            Vector3 directionToWhiteBall = (whiteBall.position - targetBall.position).normalized;
+            float dot = Vector3.Dot(directionToWhiteBall, (targetBall.position - pockets[i].transform.position).normalized);
             // An exact 1 is also excluded, so a perfectly straight line is not added.
-            if ((single3 <= 0.25f) || (single3 >= 1))
+            if ((dot <= 0.25f) || (dot >= 1))
             {
                 continue;
             }
             // Each pocket is visited once, so Add cannot meet a duplicate key.
-            _Dic.Add(pockets[i], single3);
+            pocketDots.Add(pockets[i], dot);
         }
-        return _Dic;
+        return pocketDots;
     }
 
     /// <summary>
@@ -158,21 +158,21 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual GameObject BestPocket(Transform targetBall, Transform whiteBall, GameObject[] pockets, float radius, LayerMask layer)
     {
-        float single = 2.5f;
-        float returnFloat = 0;
-        GameObject returnBallPocket = null;
+        float nearDistance = 2.5f;
+        float bestDot = 0;
+        GameObject bestPocket = null;
         for (int i = 0; i < pockets.Length; i++)
         {
-            Vector3 directionWhitehite = (whiteBall.position - targetBall.position).normalized;
-            float single2 = Vector3.Dot(directionWhitehite, (targetBall.position - pockets[i].transform.position).normalized);
-            if (single2 <= 0 || single2 >= 1)
+            Vector3 directionToWhiteBall = (whiteBall.position - targetBall.position).normalized;
+            float dot = Vector3.Dot(directionToWhiteBall, (targetBall.position - pockets[i].transform.position).normalized);
+            if (dot <= 0 || dot >= 1)
             {
                 continue;
             }
-            Vector3 vector3 = (targetBall.position - pockets[i].transform.position).normalized;
+            Vector3 pocketToBall = (targetBall.position - pockets[i].transform.position).normalized;
             RaycastHit raycastHit = new RaycastHit();
             Vector3 returnVector3 = pockets[i].transform.position;
-            if (Physics.SphereCast(returnVector3, radius, vector3, out raycastHit, 50, layer))
+            if (Physics.SphereCast(returnVector3, radius, pocketToBall, out raycastHit, 50, layer))
             {
                 if (raycastHit.collider.gameObject.name != targetBall.gameObject.name)
                 {
@@ -180,36 +180,36 @@ public class ComputerAI : MonoBehaviour
                 }
                 // The first clear pocket is taken as the baseline even when it is not near, so
                 // later pockets must beat its dot.
-                if (returnBallPocket == null)
+                if (bestPocket == null)
                 {
-                    returnFloat = single2;
-                    returnBallPocket = pockets[i];
-                    if (Vector3.Distance(targetBall.transform.position, pockets[i].transform.position) < single)
+                    bestDot = dot;
+                    bestPocket = pockets[i];
+                    if (Vector3.Distance(targetBall.transform.position, pockets[i].transform.position) < nearDistance)
                     {
-                        returnBallPocket = pockets[i];
-                        return returnBallPocket;
+                        bestPocket = pockets[i];
+                        return bestPocket;
                     }
                     else
                     {
                         continue;
                     }
                 }
-                if (Vector3.Distance(targetBall.transform.position, pockets[i].transform.position) < single)
+                if (Vector3.Distance(targetBall.transform.position, pockets[i].transform.position) < nearDistance)
                 {
                     print("working");
-                    returnFloat = single2;
-                    returnBallPocket = pockets[i];
-                    return returnBallPocket;
+                    bestDot = dot;
+                    bestPocket = pockets[i];
+                    return bestPocket;
                 }
-                if (single2 <= returnFloat)
+                if (dot <= bestDot)
                 {
                     continue;
                 }
-                returnFloat = single2;
-                returnBallPocket = pockets[i];
+                bestDot = dot;
+                bestPocket = pockets[i];
             }
         }
-        return returnBallPocket;
+        return bestPocket;
     }
 
     /// <summary>
@@ -221,10 +221,10 @@ public class ComputerAI : MonoBehaviour
         foreach (GameObject currentPocket in pockets)
         {
             print("Pocket Name: " + currentPocket.name);
-            Vector3 vector3 = (targetBall.position - currentPocket.transform.position).normalized;
+            Vector3 direction = (targetBall.position - currentPocket.transform.position).normalized;
             RaycastHit raycastHit = new RaycastHit();
             Vector3 position = currentPocket.transform.position;
-            if (Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer))
+            if (Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer))
             {
                 if (raycastHit.collider.gameObject.name == targetBall.name)
                 {
@@ -240,18 +240,18 @@ public class ComputerAI : MonoBehaviour
     /// past the hit point, on the far side of the ball from the pocket, which is where the cue ball
     /// must arrive. If nothing is hit, the zero vector is returned.
     /// </summary>
-    public virtual Vector3 CalculateShotDirection(GameObject targetBall, GameObject tagetPocket, GameObject whiteBall, LayerMask layer)
+    public virtual Vector3 CalculateShotDirection(GameObject targetBall, GameObject targetPocket, GameObject whiteBall, LayerMask layer)
     {
-        Vector3 vector3 = new Vector3();
-        Vector3 vector31 = (targetBall.transform.position - tagetPocket.transform.position).normalized;
+        Vector3 aimPoint = new Vector3();
+        Vector3 pocketToBall = (targetBall.transform.position - targetPocket.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = tagetPocket.transform.position;
-        if (Physics.Raycast(position, vector31, out raycastHit, 50f, layer))
+        Vector3 position = targetPocket.transform.position;
+        if (Physics.Raycast(position, pocketToBall, out raycastHit, 50f, layer))
         {
-            Vector3 _target = (targetBall.transform.position - raycastHit.point).normalized;
-            vector3 = (raycastHit.point + (_target * 0.8f)) + (_target * 0.35f);
+            Vector3 hitToBall = (targetBall.transform.position - raycastHit.point).normalized;
+            aimPoint = (raycastHit.point + (hitToBall * 0.8f)) + (hitToBall * 0.35f);
         }
-        return vector3;
+        return aimPoint;
     }
 
     /// <summary>
@@ -279,28 +279,28 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual GameObject[] LockBall(GameObject[] balls, GameObject whiteBall, GameObject[] pockets, float radius, LayerMask layer)
     {
-        GameObject[] cueBallAndPocket = new GameObject[2];
+        GameObject[] ballAndPocket = new GameObject[2];
         List<GameObject> easyColors = new List<GameObject>();
         List<GameObject> lowColors = new List<GameObject>();
         List<GameObject> last = new List<GameObject>();
         int ballType = 0;
         for (int i = 0; i < balls.Length; i++)
         {
-            GameObject gameObject = balls[i];
-            if (potable(whiteBall, gameObject, radius, layer))
+            GameObject ball = balls[i];
+            if (potable(whiteBall, ball, radius, layer))
             {
-                GameObject bestPocket = BestPocket(gameObject.transform, whiteBall.transform, pockets, radius, layer);
+                GameObject bestPocket = BestPocket(ball.transform, whiteBall.transform, pockets, radius, layer);
                 if (bestPocket != null)
                 {
-                    ballType = AddBall(whiteBall, gameObject, bestPocket);
+                    ballType = AddBall(whiteBall, ball, bestPocket);
                     switch (ballType)
                     {
                         // Types 0 and 3 share the lowest group, so a ball that matched no band
                         // still counts as a fallback shot.
-                        case 0: last.Add(gameObject); break;
-                        case 1: easyColors.Add(gameObject); break;
-                        case 2: lowColors.Add(gameObject); break;
-                        case 3: last.Add(gameObject); break;
+                        case 0: last.Add(ball); break;
+                        case 1: easyColors.Add(ball); break;
+                        case 2: lowColors.Add(ball); break;
+                        case 3: last.Add(ball); break;
                     }
                 }
             }
@@ -312,17 +312,17 @@ public class ComputerAI : MonoBehaviour
                 if (last.Count <= 0) return null;
                 // The pocket is recomputed rather than kept from the loop. Nothing has moved in
                 // between, so it is the same pocket that let the ball in.
-                cueBallAndPocket[0] = last[0];
-                cueBallAndPocket[1] = BestPocket(cueBallAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
-                return cueBallAndPocket;
+                ballAndPocket[0] = last[0];
+                ballAndPocket[1] = BestPocket(ballAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
+                return ballAndPocket;
             }
-            cueBallAndPocket[0] = lowColors[0];
-            cueBallAndPocket[1] = BestPocket(cueBallAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
-            return cueBallAndPocket;
+            ballAndPocket[0] = lowColors[0];
+            ballAndPocket[1] = BestPocket(ballAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
+            return ballAndPocket;
         }
-        cueBallAndPocket[0] = easyColors[0];
-        cueBallAndPocket[1] = BestPocket(cueBallAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
-        return cueBallAndPocket;
+        ballAndPocket[0] = easyColors[0];
+        ballAndPocket[1] = BestPocket(ballAndPocket[0].transform, whiteBall.transform, pockets, radius, layer);
+        return ballAndPocket;
     }
 
     /// <summary>
@@ -333,70 +333,70 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual int AddBall(GameObject whiteBall, GameObject ball, GameObject pocket)
     {
-        float table_WIDTH_half = ComputerAI.TABLE_WIDTH / 2;
+        float halfWidth = ComputerAI.TABLE_WIDTH / 2;
         float table_WIDTH = ComputerAI.TABLE_WIDTH;
         float table_HEIGHT = ComputerAI.TABLE_HEIGHT;
-        // Dot thresholds: d is nearly straight, d0 a moderate cut and d1 a thin cut.
-        float d = 0.9f;
-        float d0 = 0.7f;
-        float d1 = 0.2f;
-        if (GetDistance(ball, pocket) < table_WIDTH_half && GetDistance(ball, whiteBall) < table_WIDTH_half && GetDot(whiteBall, ball, pocket) > d)
+        // Dot thresholds for a nearly straight shot, a moderate cut and a thin cut.
+        float straightDot = 0.9f;
+        float cutDot = 0.7f;
+        float thinCutDot = 0.2f;
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < halfWidth && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH_half && GetDistance(ball, whiteBall) < table_WIDTH_half && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < halfWidth && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH_half && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH_half && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH_half && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > d)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH_half && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < halfWidth && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d1)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > d0)
+        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d1)
+        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > d1)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > d1)
+        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
@@ -414,13 +414,13 @@ public class ComputerAI : MonoBehaviour
         Targetball targetBall = new Targetball();
         targetBall.setTargetBall(ball);
         targetBall.setTargetPocket(pocket);
-        Vector3 directionWhitehite = (whiteBall.transform.position - ball.transform.position).normalized;
-        float single = Vector3.Dot(directionWhitehite, (ball.transform.position - pocket.transform.position).normalized);
-        float single2 = Vector3.Distance(ball.transform.position, pocket.transform.position);
-        float single3 = Vector3.Distance(ball.transform.position, whiteBall.transform.position);
-        targetBall.setDot(single);
-        targetBall.setDistFromWhiteBall(single3);
-        targetBall.setDistFromPocket(single2);
+        Vector3 directionToWhiteBall = (whiteBall.transform.position - ball.transform.position).normalized;
+        float dot = Vector3.Dot(directionToWhiteBall, (ball.transform.position - pocket.transform.position).normalized);
+        float distFromPocket = Vector3.Distance(ball.transform.position, pocket.transform.position);
+        float distFromWhiteBall = Vector3.Distance(ball.transform.position, whiteBall.transform.position);
+        targetBall.setDot(dot);
+        targetBall.setDistFromWhiteBall(distFromWhiteBall);
+        targetBall.setDistFromPocket(distFromPocket);
         if (targetBall.getDot() > 0.9f && targetBall.getDistFromPocket() < ComputerAI.TABLE_WIDTH / 2 && targetBall.getDistFromWhiteBall() < ComputerAI.TABLE_WIDTH / 2)
         {
             return 0.75f;
@@ -467,8 +467,8 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual float GetDot(GameObject whiteBall, GameObject targetBall, GameObject pocket)
     {
-        Vector3 directionWhitehite = (whiteBall.transform.position - targetBall.transform.position).normalized;
-        return Vector3.Dot(directionWhitehite, (targetBall.transform.position - pocket.transform.position).normalized);
+        Vector3 directionToWhiteBall = (whiteBall.transform.position - targetBall.transform.position).normalized;
+        return Vector3.Dot(directionToWhiteBall, (targetBall.transform.position - pocket.transform.position).normalized);
     }
 
     /// <summary>
@@ -477,10 +477,10 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual bool potable(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
-        Vector3 vector3 = (targetBall.transform.position - whiteBall.transform.position).normalized;
+        Vector3 direction = (targetBall.transform.position - whiteBall.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
         Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -489,10 +489,10 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual bool potableLeft(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
-        Vector3 vector3 = (targetBall.transform.position + (Vector3.left * 0.35f) - whiteBall.transform.position).normalized;
+        Vector3 direction = (targetBall.transform.position + (Vector3.left * 0.35f) - whiteBall.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
         Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -500,10 +500,10 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual bool potableRight(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
-        Vector3 vector3 = (targetBall.transform.position + (Vector3.right * 0.35f) - whiteBall.transform.position).normalized;
+        Vector3 direction = (targetBall.transform.position + (Vector3.right * 0.35f) - whiteBall.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
         Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -511,10 +511,10 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual bool potableForward(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
-        Vector3 vector3 = (targetBall.transform.position + (Vector3.forward * 0.35f) - whiteBall.transform.position).normalized;
+        Vector3 direction = (targetBall.transform.position + (Vector3.forward * 0.35f) - whiteBall.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
         Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -522,9 +522,9 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual bool potableBack(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
-        Vector3 vector3 = (targetBall.transform.position + (Vector3.back * 0.35f) - whiteBall.transform.position).normalized;
+        Vector3 direction = (targetBall.transform.position + (Vector3.back * 0.35f) - whiteBall.transform.position).normalized;
         RaycastHit raycastHit = new RaycastHit();
         Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, vector3, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 }
