@@ -26,7 +26,7 @@ public class ComputerAI : MonoBehaviour
     {
         // The flags are checked in this order and the first one set wins; if none is set, the
         // result is BLACK.
-        return (snooker_Controller.red ? TURN.RED : snooker_Controller.any ? TURN.ANY : snooker_Controller.yel ? TURN.YELLOW : snooker_Controller.gre ? TURN.GREEN : snooker_Controller.blu ? TURN.BLUE : snooker_Controller.bro ? TURN.BROWN : snooker_Controller.pin ? TURN.PINK : TURN.BLACK);
+        return snooker_Controller.red ? TURN.RED : snooker_Controller.any ? TURN.ANY : snooker_Controller.yel ? TURN.YELLOW : snooker_Controller.gre ? TURN.GREEN : snooker_Controller.blu ? TURN.BLUE : snooker_Controller.bro ? TURN.BROWN : snooker_Controller.pin ? TURN.PINK : TURN.BLACK;
     }
 
     /// <summary>
@@ -109,10 +109,9 @@ public class ComputerAI : MonoBehaviour
         while (i < balls.Length)
         {
             Vector3 direction = (balls[i].transform.position - whiteBall.transform.position).normalized;
-            RaycastHit raycastHit = new RaycastHit();
             Vector3 position = whiteBall.transform.position;
             Debug.DrawLine(position, balls[i].transform.position, Color.red);
-            if (Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer))
+            if (Physics.SphereCast(position, radius, direction, out RaycastHit raycastHit, 50, layer))
             {
                 print(raycastHit.collider.gameObject.name);
                 // Hits are matched by name, so any object with the same name as balls[i] counts as
@@ -170,9 +169,7 @@ public class ComputerAI : MonoBehaviour
                 continue;
             }
             Vector3 pocketToBall = (targetBall.position - pockets[i].transform.position).normalized;
-            RaycastHit raycastHit = new RaycastHit();
-            Vector3 returnVector3 = pockets[i].transform.position;
-            if (Physics.SphereCast(returnVector3, radius, pocketToBall, out raycastHit, 50, layer))
+            if (Physics.SphereCast(pockets[i].transform.position, radius, pocketToBall, out RaycastHit raycastHit, 50, layer))
             {
                 if (raycastHit.collider.gameObject.name != targetBall.gameObject.name)
                 {
@@ -222,9 +219,7 @@ public class ComputerAI : MonoBehaviour
         {
             print("Pocket Name: " + currentPocket.name);
             Vector3 direction = (targetBall.position - currentPocket.transform.position).normalized;
-            RaycastHit raycastHit = new RaycastHit();
-            Vector3 position = currentPocket.transform.position;
-            if (Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer))
+            if (Physics.SphereCast(currentPocket.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer))
             {
                 if (raycastHit.collider.gameObject.name == targetBall.name)
                 {
@@ -244,9 +239,7 @@ public class ComputerAI : MonoBehaviour
     {
         Vector3 aimPoint = new Vector3();
         Vector3 pocketToBall = (targetBall.transform.position - targetPocket.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = targetPocket.transform.position;
-        if (Physics.Raycast(position, pocketToBall, out raycastHit, 50f, layer))
+        if (Physics.Raycast(targetPocket.transform.position, pocketToBall, out RaycastHit raycastHit, 50f, layer))
         {
             Vector3 hitToBall = (targetBall.transform.position - raycastHit.point).normalized;
             aimPoint = (raycastHit.point + (hitToBall * 0.8f)) + (hitToBall * 0.35f);
@@ -333,9 +326,7 @@ public class ComputerAI : MonoBehaviour
     /// </summary>
     public virtual int AddBall(GameObject whiteBall, GameObject ball, GameObject pocket)
     {
-        float halfWidth = ComputerAI.TABLE_WIDTH / 2;
-        float table_WIDTH = ComputerAI.TABLE_WIDTH;
-        float table_HEIGHT = ComputerAI.TABLE_HEIGHT;
+        float halfWidth = TABLE_WIDTH / 2;
         // Dot thresholds for a nearly straight shot, a moderate cut and a thin cut.
         float straightDot = 0.9f;
         float cutDot = 0.7f;
@@ -348,55 +339,55 @@ public class ComputerAI : MonoBehaviour
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 1;
         }
-        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > straightDot)
+        if (GetDistance(ball, pocket) < halfWidth && GetDistance(ball, whiteBall) < TABLE_HEIGHT && GetDot(whiteBall, ball, pocket) > straightDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < halfWidth && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < halfWidth && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < TABLE_HEIGHT && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
+        if (GetDistance(ball, pocket) < TABLE_HEIGHT && GetDistance(ball, whiteBall) < TABLE_HEIGHT && GetDot(whiteBall, ball, pocket) > cutDot)
         {
             return 2;
         }
-        if (GetDistance(ball, pocket) < table_HEIGHT && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
+        if (GetDistance(ball, pocket) < TABLE_HEIGHT && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_HEIGHT && GetDot(whiteBall, ball, pocket) > thinCutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_HEIGHT && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
-        if (GetDistance(ball, pocket) < table_WIDTH && GetDistance(ball, whiteBall) < table_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
+        if (GetDistance(ball, pocket) < TABLE_WIDTH && GetDistance(ball, whiteBall) < TABLE_WIDTH && GetDot(whiteBall, ball, pocket) > thinCutDot)
         {
             return 3;
         }
@@ -478,9 +469,7 @@ public class ComputerAI : MonoBehaviour
     public virtual bool potable(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
         Vector3 direction = (targetBall.transform.position - whiteBall.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(whiteBall.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -490,9 +479,7 @@ public class ComputerAI : MonoBehaviour
     public virtual bool potableLeft(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
         Vector3 direction = (targetBall.transform.position + (Vector3.left * 0.35f) - whiteBall.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(whiteBall.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -501,9 +488,7 @@ public class ComputerAI : MonoBehaviour
     public virtual bool potableRight(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
         Vector3 direction = (targetBall.transform.position + (Vector3.right * 0.35f) - whiteBall.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(whiteBall.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -512,9 +497,7 @@ public class ComputerAI : MonoBehaviour
     public virtual bool potableForward(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
         Vector3 direction = (targetBall.transform.position + (Vector3.forward * 0.35f) - whiteBall.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(whiteBall.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 
     /// <summary>
@@ -523,8 +506,6 @@ public class ComputerAI : MonoBehaviour
     public virtual bool potableBack(GameObject whiteBall, GameObject targetBall, float radius, LayerMask layer)
     {
         Vector3 direction = (targetBall.transform.position + (Vector3.back * 0.35f) - whiteBall.transform.position).normalized;
-        RaycastHit raycastHit = new RaycastHit();
-        Vector3 position = whiteBall.transform.position;
-        return Physics.SphereCast(position, radius, direction, out raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
+        return Physics.SphereCast(whiteBall.transform.position, radius, direction, out RaycastHit raycastHit, 50, layer) && raycastHit.collider.gameObject.name == targetBall.name;
     }
 }
