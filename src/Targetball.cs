@@ -25,9 +25,9 @@ public class Targetball : MonoBehaviour
 	{
 	}
 	
-	public virtual void setTargetBall(GameObject tball)
+	public virtual void setTargetBall(GameObject ball)
 	{
-		targetBall = tball;
+		targetBall = ball;
 	}
 	
 	public virtual GameObject getTargetBall()
@@ -48,9 +48,9 @@ public class Targetball : MonoBehaviour
 	/// <summary>
 	/// Stored as given with no range or sign check, like every other setter here.
 	/// </summary>
-	public virtual void setDistFromPocket(float dis)
+	public virtual void setDistFromPocket(float distance)
 	{
-		distFromPocket = dis;
+		distFromPocket = distance;
 	}
 	
 	public virtual float getDistFromPocket()
@@ -58,9 +58,9 @@ public class Targetball : MonoBehaviour
 		return distFromPocket;
 	}
 	
-	public virtual void setDistFromWhiteBall(float dis)
+	public virtual void setDistFromWhiteBall(float distance)
 	{
-		distFromWhiteBall = dis;
+		distFromWhiteBall = distance;
 	}
 	
 	public virtual float getDistFromWhiteBall()
