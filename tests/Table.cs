@@ -13,14 +13,15 @@ using Xunit;
 public abstract class Table : IDisposable
 {
     protected const float Radius = 0.35f;
-    protected static readonly LayerMask BallLayer = 1 << 8;
+    const int Layer = 8;
+    protected static readonly LayerMask BallLayer = 1 << Layer;
     readonly List<GameObject> laidOut = new List<GameObject>();
 
     protected GameObject Ball(string name, float x, float z, string tag = "red")
     {
         GameObject ball = Place(name, x, z);
         ball.tag = tag;
-        ball.layer = 8;
+        ball.layer = Layer;
         ball.AddComponent<SphereCollider>().radius = Radius;
         return ball;
     }
